@@ -114,7 +114,7 @@ namespace MQCenter.LanDBcls
         public static void ReSetTarget(Target thetarget)
         {
             String[] thefilelist = LanDB.GetDBStringlist("select folder+'\\'+filename from PDFs where TargetID=" + thetarget.ID);
-            for (int m = 1; m <= thefilelist.Length; m++)
+            for (int m = 0; m < thefilelist.Length; m++)
             {
                 try
                 {
@@ -133,7 +133,7 @@ namespace MQCenter.LanDBcls
         public static void ReSetTarget(long targetID)
         {
             String[] thefilelist = LanDB.GetDBStringlist("select folder+'\\'+filename from PDFs where TargetID=" + targetID);
-            for (int m = 1; m <= thefilelist.Length; m++)
+            for (int m = 0; m < thefilelist.Length; m++)
             {
                 try
                 {
@@ -215,7 +215,7 @@ namespace MQCenter.LanDBcls
         /// </summary>
         public static long newPDF(int targetid, string bigclassname, string smallclassname)
         {
-            return LanDB.GetLong("insert into pdfs (JobID, SessionID, typeID,TargetID,CreatTime,pagecount,folder,filename) " +
+            return LanDB.GetLong("insert into pdfs (TargetID, SessionID, CreatTime, bigclassname, smallclassname, status, filesize) " +
              "values (" + targetid + "," + LanDB.GetCurrentSessionID() + ",'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + (bigclassname ?? "").Replace("'", "''") + "','" + (smallclassname ?? "").Replace("'", "''") + "',1,0)");
         }
         /// <summary>
@@ -347,7 +347,7 @@ namespace MQCenter.LanDBcls
         /// </summary>
         public static long newErrlog(int targetid, String Ecode, String Etext)
         {
-            return LanDB.GetLong("insert into Errorlog (TargetID, SessionID ,Errortime,JobID,regID,PID,ErrorCode,ErrorText) " +
+            return LanDB.GetLong("insert into Errorlog (TargetID, SessionID, Errortime, ErrorCode, ErrorText) " +
              "values (" + targetid + "," + LanDB.GetCurrentSessionID() + ",'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','" + (Ecode ?? "").Replace("'", "''") + "','" + (Etext ?? "").Replace("'", "''") + "')");
         }
     }
