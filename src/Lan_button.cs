@@ -31,6 +31,17 @@ namespace MQCenter
 
         #endregion Instance Variables
 
+        #region Constructor
+
+        /// <summary>
+        /// Creates the button with its designer settings and image handlers
+        /// </summary>
+        public Lan_button()
+        {
+            InitializeComponent();
+        }
+        #endregion Constructor
+
         #region Dispose Method
 
         /// <summary>
@@ -59,7 +70,7 @@ namespace MQCenter
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Lan_button));
+            resources = new System.ComponentModel.ComponentResourceManager(typeof(Lan_button));
             this.SuspendLayout();
             // 
             // Lan_button
@@ -68,6 +79,9 @@ namespace MQCenter
             this.ForeColor = System.Drawing.Color.White;
             this.Image = ((System.Drawing.Image)(resources.GetObject("$this.Image")));
             this.Size = new System.Drawing.Size(191, 46);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.mysubObjectMouseDown);
+            this.MouseLeave += new System.EventHandler(this.mysubObjectMouseLeave);
+            this.MouseHover += new System.EventHandler(this.mysubObjectMouseHover);
             this.ResumeLayout(false);
 
         }
