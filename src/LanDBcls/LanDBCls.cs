@@ -235,11 +235,11 @@ namespace MQCenter.LanDBcls
             // one of them still at filesize 0, gives 2.
             return LanDB.GetLong("select count(ID) from  PDFs where sessionID=" + sessionID + " and status=" + Status + " and filesize>0");
         }
-        public static long GetPDFsBySessionIDTid(long p, long p_2)
+        public static long GetPDFsBySessionIDTid(long sessionID, long targetID)
         {
             // Counts status-1 rows for one session and one target. Unlike the session count above,
             // it has no filesize filter, so rows with zero size are included.
-            return LanDB.GetLong("select count(ID) from PDFs where SessionID=" + p + " and targetid=" + p_2 + " and status=1");
+            return LanDB.GetLong("select count(ID) from PDFs where SessionID=" + sessionID + " and targetid=" + targetID + " and status=1");
         }
     }
     /// <summary>
