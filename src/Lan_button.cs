@@ -79,9 +79,9 @@ namespace MQCenter
             this.ForeColor = System.Drawing.Color.White;
             this.Image = ((System.Drawing.Image)(resources.GetObject("$this.Image")));
             this.Size = new System.Drawing.Size(191, 46);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.mysubObjectMouseDown);
-            this.MouseLeave += new System.EventHandler(this.mysubObjectMouseLeave);
-            this.MouseHover += new System.EventHandler(this.mysubObjectMouseHover);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Lan_button_MouseDown);
+            this.MouseLeave += new System.EventHandler(this.Lan_button_MouseLeave);
+            this.MouseHover += new System.EventHandler(this.Lan_button_MouseHover);
             this.ResumeLayout(false);
 
         }
@@ -91,17 +91,17 @@ namespace MQCenter
         /// <summary>
         /// Shows the "toggle_current" image while the pointer rests over the button.
         /// </summary>
-        private void mysubObjectMouseHover(object sender, EventArgs e)
+        private void Lan_button_MouseHover(object sender, EventArgs e)
         {
             this.Image = (Image)resources.GetObject("toggle_current");
         }
 
-        private void mysubObjectMouseLeave(object sender, EventArgs e)
+        private void Lan_button_MouseLeave(object sender, EventArgs e)
         {
             // Restores the plain "toggle" image once the pointer leaves.
             this.Image = (Image)resources.GetObject("toggle"); 
         }
-        private void mysubObjectMouseDown(object sender, EventArgs e)
+        private void Lan_button_MouseDown(object sender, EventArgs e)
         {
             // Shows the "toggle_down" image while the button is pressed.
             this.Image = (Image)resources.GetObject("toggle_down"); 
