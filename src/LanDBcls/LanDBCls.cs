@@ -120,7 +120,7 @@ namespace MQCenter.LanDBcls
                 {
                     System.IO.File.Delete(thefilelist[m]);
                 }
-                catch (Exception ex) {; }
+                catch (Exception) { }
             }
             // The row delete runs even when files could not be deleted, and GetLong's return value
             // is discarded.
@@ -142,7 +142,7 @@ namespace MQCenter.LanDBcls
                         System.IO.File.Delete(thefilelist[m]);
                     }
                 }
-                catch (Exception ex) { }
+                catch (Exception) { }
             }
             LanDB.GetLong("delete from pdfs where targetID=" + targetID);
         }
