@@ -51,7 +51,7 @@ namespace MQCenter.LanDBcls
         {
             string mySQL;
 
-            mySQL = "select top 1 * from " + " target where ID=" + this.ID;
+            mySQL = "select top 1 * from target where ID=" + this.ID;
 
             OdbcCommand objCmd = new OdbcCommand();
             objCmd.Connection = new OdbcConnection(LanDB.Connstr);
